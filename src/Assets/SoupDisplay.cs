@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class SoupDisplay : MonoBehaviour
+{
+    public Sprite[] soupImage;
+    private manMove manMo;
+    private int itemCount;
+    public int itemMax;
+    private float time;
+    public bool GameEnd;
+    // Start is called before the first frame update
+    void Start()
+    {
+        transform.GetComponent<SpriteRenderer>().sprite = null;
+        manMo = GameObject.Find("man").GetComponent<manMove>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (time > 0.5 && time < 1)
+        {
+            itemMax = GameObject.Find("man").GetComponent<manMove>().itemMax;
+        }
+        if (time > 1)
+        {
+            itemCount = manMo.waterMelonCount + manMo.iceCount;
+            if ((float)itemCount / (float)itemMax >= 0.88)
+            {
+                transform.GetComponent<SpriteRenderer>().sprite = soupImage[4];
+                GameEnd = true;
+            }
+            else if ((float)itemCount / (float)itemMax >= 0.66)
+            {
+                transform.GetComponent<SpriteRenderer>().sprite = soupImage[3];
+            }
+            else if ((float)itemCount / (float)itemMax >= 0.44)
+            {
+                transform.GetComponent<SpriteRenderer>().sprite = soupImage[2];
+            }
+            else if ((float)itemCount / (float)itemMax >= 0.22)
+            {
+                transform.GetComponent<SpriteRenderer>().sprite = soupImage[1];
+            }
+        }
+        else
+        {
+            time += Time.deltaTime;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class stageSave : MonoBehaviour
+{
+    private void Awake() {
+        DontDestroyOnLoad(this);
+    }
+    public int stage=1;
+}
