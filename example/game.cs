@@ -84,7 +84,8 @@ public class game
         return owner.AddComponent<AudioSource>();
     }
 
-    // Plays the words of one line; false once the player quits.
+    // Plays the words of one line; false once the player quits. A key is held or released in one
+    // frame; one more frame follows it, so that a scene it loads has started before the screen.
     public static bool Play(string line)
     {
         string[] said = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
