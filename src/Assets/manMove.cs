@@ -50,8 +50,8 @@ public class manMove : MonoBehaviour
     public int waterMelonCount;
     public int itemMax;
     public int thirty=100;
-    GameObject mon;
-    GameObject mon2;
+    GameObject nextStage;
+    GameObject reStage;
     private bool die;
 
 
@@ -130,10 +130,10 @@ public class manMove : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        mon = GameObject.Find("nextStage");
-        mon2 = GameObject.Find("reStage");
-        mon.SetActive(false);
-        mon2.SetActive(false);
+        nextStage = GameObject.Find("nextStage");
+        reStage = GameObject.Find("reStage");
+        nextStage.SetActive(false);
+        reStage.SetActive(false);
         StartCoroutine(timeThirty());
         Screen.SetResolution(1350, 1000, true);
 
@@ -354,14 +354,14 @@ public class manMove : MonoBehaviour
         animator.SetBool("punch", punch);
         if (((float)iceCount + waterMelonCount) / (float)itemMax > 0.9)
         {
-            mon.SetActive(true);
+            nextStage.SetActive(true);
         }
         if (thirty <= 0 && die == false)
         {
             animator.SetBool("dieTrue", true);
             die = true;
             dieNam();
-            mon2.SetActive(true);
+            reStage.SetActive(true);
         }
         if (Input.GetKey(KeyCode.R))
         {
