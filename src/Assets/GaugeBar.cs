@@ -2,20 +2,20 @@ using UnityEngine;
 using UnityEngine.UI;
 public class GaugeBar : MonoBehaviour
 {
-    private manMove manv;
+    private manMove man;
 
     public int thirty;
 
     // Start is called before the first frame update
     void Start()
     {
-        manv = GameObject.Find("man").GetComponent<manMove>();
+        man = GameObject.Find("man").GetComponent<manMove>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        thirty=manv.thirty;
+        thirty=man.thirty;
         transform.GetComponent<Image>().fillAmount = thirty / 100f;
     }
 }

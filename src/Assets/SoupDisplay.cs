@@ -3,7 +3,7 @@ using UnityEngine;
 public class SoupDisplay : MonoBehaviour
 {
     public Sprite[] soupImage;
-    private manMove manMo;
+    private manMove man;
     private int itemCount;
     public int itemMax;
     private float time;
@@ -12,7 +12,7 @@ public class SoupDisplay : MonoBehaviour
     void Start()
     {
         transform.GetComponent<SpriteRenderer>().sprite = null;
-        manMo = GameObject.Find("man").GetComponent<manMove>();
+        man = GameObject.Find("man").GetComponent<manMove>();
     }
 
     // Update is called once per frame
@@ -24,7 +24,7 @@ public class SoupDisplay : MonoBehaviour
         }
         if (time > 1)
         {
-            itemCount = manMo.waterMelonCount + manMo.iceCount;
+            itemCount = man.waterMelonCount + man.iceCount;
             if ((float)itemCount / (float)itemMax >= 0.88)
             {
                 transform.GetComponent<SpriteRenderer>().sprite = soupImage[4];
