@@ -25,20 +25,20 @@ public class SoupDisplay : MonoBehaviour
         if (time > 1)
         {
             itemCount = man.waterMelonCount + man.iceCount;
-            if ((float)itemCount / (float)itemMax >= 0.88)
+            if ((float)itemCount / itemMax >= 0.88)
             {
                 transform.GetComponent<SpriteRenderer>().sprite = soupImage[4];
                 GameEnd = true;
             }
-            else if ((float)itemCount / (float)itemMax >= 0.66)
+            else if ((float)itemCount / itemMax >= 0.66)
             {
                 transform.GetComponent<SpriteRenderer>().sprite = soupImage[3];
             }
-            else if ((float)itemCount / (float)itemMax >= 0.44)
+            else if ((float)itemCount / itemMax >= 0.44)
             {
                 transform.GetComponent<SpriteRenderer>().sprite = soupImage[2];
             }
-            else if ((float)itemCount / (float)itemMax >= 0.22)
+            else if ((float)itemCount / itemMax >= 0.22)
             {
                 transform.GetComponent<SpriteRenderer>().sprite = soupImage[1];
             }

@@ -352,7 +352,7 @@ public class manMove : MonoBehaviour
         animator.SetFloat("diretion", diretion);
         animator.SetBool("walk", walk);
         animator.SetBool("punch", punch);
-        if (((float)iceCount + waterMelonCount) / (float)itemMax > 0.9)
+        if (((float)iceCount + waterMelonCount) / itemMax > 0.9)
         {
             nextStage.SetActive(true);
         }
@@ -372,7 +372,7 @@ public class manMove : MonoBehaviour
             GameObject.Find("stageSave").GetComponent<stageSave>().stage = 1;
             SceneManager.LoadScene("title");
         }
-        if (((float)iceCount + waterMelonCount) / (float)itemMax > 0.9 && Input.GetKeyUp(KeyCode.Space))
+        if (((float)iceCount + waterMelonCount) / itemMax > 0.9 && Input.GetKeyUp(KeyCode.Space))
         {
             GameObject.Find("stageSave").GetComponent<stageSave>().stage++;
             SceneManager.LoadScene("main");
