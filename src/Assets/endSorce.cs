@@ -17,7 +17,7 @@ public class endSorce : MonoBehaviour
     {
         for (int i = 0; i < 7; i++)
         {
-            if (i > -1 && i < 6) {
+            if (i < 6) {
                 end[i].SetActive(true); sound();
             }
             yield return new WaitForSeconds(0.5f);
