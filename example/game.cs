@@ -55,7 +55,7 @@ public class game
         GameObject next = new GameObject("nextStage");
         endSorce end = next.AddComponent<endSorce>();
         end.end = new GameObject[6];
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < end.end.Length; i++)
         {
             end.end[i] = new GameObject("end " + i);
             end.end[i].SetActive(false); // 숨겨진 nextStage의 자식처럼
@@ -72,7 +72,7 @@ public class game
         soup.AddComponent<SpriteRenderer>();
         SoupDisplay display = soup.AddComponent<SoupDisplay>();
         display.soupImage = new Sprite[5];
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < display.soupImage.Length; i++)
         {
             display.soupImage[i] = new Sprite { name = "soup " + i };
         }
