@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/design.md, played from the example's start with its words.
+// One test for each thing the game does, played from the example's start with its words.
 // Main's first frame starts the thirst at 99; it falls again every 50 frames, and a word of
 // an arrow takes 31 frames.
 public class jobs
