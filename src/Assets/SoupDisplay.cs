@@ -20,7 +20,7 @@ public class SoupDisplay : MonoBehaviour
     {
         if (time > 0.5 && time < 1)
         {
-            itemMax = GameObject.Find("man").GetComponent<manMove>().itemMax;
+            itemMax = man.itemMax;
         }
         if (time > 1)
         {
